@@ -1,0 +1,9 @@
+/// <summary>
+/// Difficulty levels for friendly matches, from easiest to hardest.
+/// </summary>
+public enum FriendlyMatchDifficulty
+{
+    Easy,
+    Medium,
+    Hard
+}
