@@ -17,7 +17,7 @@ public class Cup : MonoBehaviour, ICompetition
     public static event Action OnUserLose;
     public static event Action OnUserWon;
     public static event Action OnUserTookSecondPlace;
-    public bool IsActive { get; private set; }
+    public bool IsActive => _isActive;
 
     public static Cup Instance;
 
@@ -508,7 +508,7 @@ public class Cup : MonoBehaviour, ICompetition
             _isActive = false;
             // Result is stored from the home team's side, so a guest user wins the final when the
             // result is Lose.
-            if ((_currentMatch.HomeTeam == _userTeam && _currentMatch.Result == MatchResult.Win) ||
+            if ((_currentMatch.HomeTeam == _userTeam && _currentMatch.Result == MatchResult.Won) ||
                 (_currentMatch.GuestTeam == _userTeam && _currentMatch.Result == MatchResult.Lose))
             {
                 if (OnUserWon != null) OnUserWon();
@@ -549,9 +549,9 @@ public class Cup : MonoBehaviour, ICompetition
         var winners = new Team[matches.Count];
         for (var i = 0; i < matches.Count; i++)
         {
-            if (matches[i].Result == MatchResult.Win)
+            if (matches[i].Result == MatchResult.Won)
             {
-                // A draw counts as a guest win here, because only Win picks the home team.
+                // A draw counts as a guest win here, because only Won picks the home team.
                 winners[i] = matches[i].HomeTeam;
             }
             else
@@ -572,9 +572,9 @@ public class Cup : MonoBehaviour, ICompetition
             _cupFeatures.MaxTeamLevel < _userTeam.Level ? _userTeam.Level : _cupFeatures.MaxTeamLevel;
         // Levels 0 to MaxTeamLevel/2 form the first pot and the rest the second; with MaxTeamLevel
         // 3 that is levels 0-1 and 2-3.
-        var firstGroupTeams = new System.Random().Shuffle(GetTeamsByLevelRange(0, _cupFeatures.MaxTeamLevel / 2));
+        var firstGroupTeams = RandomExtensions.Shuffle(new System.Random(), GetTeamsByLevelRange(0, _cupFeatures.MaxTeamLevel / 2));
         var secondGroupTeams =
-            new System.Random().Shuffle(GetTeamsByLevelRange((_cupFeatures.MaxTeamLevel / 2 + 1), maxTeamLevel));
+            RandomExtensions.Shuffle(new System.Random(), GetTeamsByLevelRange((_cupFeatures.MaxTeamLevel / 2 + 1), maxTeamLevel));
         // If the second pot is larger, one team moves to the first; each pot needs GroupsCount ×
         // TeamsInGroupCount/2 teams or the indexing below throws.
         if (firstGroupTeams.Length < secondGroupTeams.Length)
@@ -708,7 +708,7 @@ public class Cup : MonoBehaviour, ICompetition
     private void ClearCup()
     {
         DataManagingUtility<CupData>.ClearData(CupFilePath);
-        PlayerPrefs.SetInt("isStarted", 0);
+        PlayerPrefs.SetInt("isCupStarted", 0);
         // The same path is cleared twice because the statistics use the same file path as the cup
         // data.
         DataManagingUtility<CupStatistics>.ClearData(CupFilePath);

@@ -73,7 +73,7 @@ public class TeamSelectionSlider : MonoBehaviour
         // frame.
         if (Mathf.Abs (scrollRectTransform.GetComponent<ScrollRect>().velocity.x) < stopSlidingSpeed && !isDraging) {
             scrollRectTransform.GetComponent<ScrollRect>().velocity = Vector2.zero;
-            middleElementIndex = (int)Mathf.Abs((contentXPosition - content.sizeDelta.x /2)/(teamElement.GetComponent<RectTransform>().sizeDelta.x + content.GetComponent<GridLayoutGroup>().spacing.x * (teamAmount - 1) / teamAmount)) - 15;
+            middleElementIndex = (int)Mathf.Abs((contentXPosition - content.sizeDelta.x /2)/(teamElement.GetComponent<RectTransform>().sizeDelta.x + content.GetComponent<GridLayoutGroup>().spacing.x * (teamAmount - 1) / teamAmount)) - (teamAmount - 1) / 2;
             LerpToMiddleElement(lerpSpeed);
             if (currentSelectedElement != middleElementIndex) {
                 selectButton.SetActive(true);

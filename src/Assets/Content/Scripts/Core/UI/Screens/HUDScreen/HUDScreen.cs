@@ -92,7 +92,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.HUDScreen
             SetShot(_aiTeamShots, shotInfos, turn);
         }
 
-        void SetShot(System.Collections.Generic.IList<Image> shotViews, System.Collections.Generic.IList<bool> shotInfos, int turn)
+        void SetShot(global::System.Collections.Generic.IList<Image> shotViews, global::System.Collections.Generic.IList<bool> shotInfos, int turn)
         {
             // Turns past the regular series wrap around to the start of the marker row. For
             // example, with 5 turns per match, turn 7 uses slot 7 - 5*1 = 2. The shotInfos value
@@ -107,13 +107,13 @@ namespace Assets.Content.Scripts.Core.UI.Screens.HUDScreen
                 shotViews[turn].sprite = shotInfos[turn] ? _shotInGoal : _shotMissed;
         }
 
-        void ResetShots(System.Collections.Generic.IList<Image> shotViews)
+        void ResetShots(global::System.Collections.Generic.IList<Image> shotViews)
         {
             for (int i = 0; i < shotViews.Count; i++)
                 shotViews[i].sprite = _shotAbsend;
         }
 
-        void ResetCompletedShots(System.Collections.Generic.IList<Image> shotViews)
+        void ResetCompletedShots(global::System.Collections.Generic.IList<Image> shotViews)
         {
             for (int i = 0; i < shotViews.Count; i++)
                 shotViews[i].gameObject.SetActive(false);
@@ -132,7 +132,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.HUDScreen
         {
             ICompetition competition = _uiController.GetGameManager.CurrentCompetition;
 
-            Match<Team> match = competition.CurrentUserMatch;
+            global::Match<Team> match = competition.CurrentUserMatch;
             Team userTeam = competition.UserTeam;
 
             // Sides are matched by reference, not by TeamId. The user team must be the same object

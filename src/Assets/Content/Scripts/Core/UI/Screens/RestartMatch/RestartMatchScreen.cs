@@ -10,7 +10,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.RestartMatch
     {
         [SerializeField] private MatchView _currentMatchView;
 
-        public void Initialize(Match<Team> match)
+        public void Initialize(global::Match<Team> match)
         {
             // Fills the view before activating, so the screen never shows the previous match's
             // data.
@@ -23,7 +23,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.RestartMatch
             gameObject.SetActive(false);
         }
 
-        private void UpdateMatchView(Match<Team> match)
+        private void UpdateMatchView(global::Match<Team> match)
         {
             _currentMatchView.SetHomeTeamName(match.HomeTeam.ShortName);
             _currentMatchView.SetGuestTeamName(match.GuestTeam.ShortName);

@@ -106,6 +106,11 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Start
 
             UIInputHandler.Instance.OnCupTournamentSelectButtonClicked(7);
 
+            // The rating table sorts TeamsList, so it comes before the picker reads the list.
+            InitializeTeamsRatingData();
+            InitializePlayersRatingData();
+            UpdateCurrentSeasonInfo();
+
             LoadCurrentTeamNumberInfo();
             UpdateButtonsState();
 
@@ -495,7 +500,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Start
             {
                 return;
             }
-            TickerContent content = ConvertPlayerInfoToTickerContent(_playersInfo[_playersInfoTickerIndex]);
+            TickerContent content = ConvertPlayerInfoToTickerContent(_playersInfo[_playersInfoTickerIndex++]);
             _ticker.UpdateContentInfoWithStep(content);
         }
 

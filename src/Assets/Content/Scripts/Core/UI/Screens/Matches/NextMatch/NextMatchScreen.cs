@@ -28,7 +28,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Matches.NextMatch {
         [SerializeField] private Text _finalMatchTitle;
         [SerializeField] private RatingBarView _ratingBarView;
 
-        private Cup _cup;
+        private global::Cup _cup;
  
         /// <summary>
         /// _cup must be set first, since every later step reads the user's match from it.
@@ -61,7 +61,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Matches.NextMatch {
         private void UpdateCurrentUserMatchView() {
             UpdateCurrentUserMatchView(_cup.CurrentUserMatch);
         }
-        private void UpdateCurrentUserMatchView(Match<Team> match) {
+        private void UpdateCurrentUserMatchView(global::Match<Team> match) {
             _currentMatchView.Initialize(match, false);
         }
 
@@ -112,7 +112,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Matches.NextMatch {
         {
         	// Reads the stage text from Cup.Instance, not from the _cup taken from the UI
         	// controller.
-        	_commonMatchTitle.text = Cup.Instance.CurrentStageInfo;
+        	_commonMatchTitle.text = global::Cup.Instance.CurrentStageInfo;
         }            
 
         private void SetCommonMatchTitle() {
