@@ -157,7 +157,7 @@ namespace Example
             Hidden(Image(teamElement.transform, "Selected", Placeholder("Selected")));
             var slider = Add<TeamSelectionSlider>(scroll, "_uiController", uiController, "teamSelectionScreen", teamSelection,
                 "teamElement", teamElement, "content", content.transform, "scrollRectTransform", scroll.transform, "lerpSpeed", 10f);
-            Set(slider, "selectButton", Button(selection.transform, "Select", slider.OnSelectButtonClick).gameObject);
+            Set(slider, "selectButton", Hidden(Button(selection.transform, "Select", slider.OnSelectButtonClick)));
             Back(selection, "Back", teamSelection.Close);
 
             // Group stage
