@@ -17,12 +17,14 @@ namespace Tests
     {
         protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         protected Host Host;
+        private readonly System.Collections.Generic.List<string> _exceptions = new System.Collections.Generic.List<string>();
 
         protected GameTest()
         {
             Application.persistentDataPath = DataPath;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.version = "1.0";
+            Application.logMessageReceived += OnLogMessageReceived;
             Host = new Host(SceneBuilder.Build());
         }
 
@@ -69,8 +71,18 @@ namespace Tests
             Host.Tap("Continue");
         }
 
+        private void OnLogMessageReceived(string condition, string stackTrace, LogType type)
+        {
+            if (type == LogType.Exception) _exceptions.Add(condition + "\n" + stackTrace);
+        }
+
+        /// <summary>
+        /// The engine logs what a script throws, as Unity does; here that fails the test.
+        /// </summary>
         public void Dispose()
         {
+            Application.logMessageReceived -= OnLogMessageReceived;
+            Assert.Empty(_exceptions);
             if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
         }
     }

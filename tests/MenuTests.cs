@@ -1,0 +1,208 @@
+using System.Linq;
+using Assets.Content.Scripts.Core.UI.Screens;
+using Assets.Content.Scripts.System.ServerProvider.SQLite;
+using Example;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The start screen, team selection, options and the season's end, on the shipped data.
+    /// </summary>
+    public class MenuTests : GameTest
+    {
+        private bool Active(ScreenType screen, string name) =>
+            Scene.Screens[screen].transform.Find(name).gameObject.activeInHierarchy;
+
+        [Fact]
+        public void StartScreenShowsTheTeamTableTickerAndSeason()
+        {
+            StartGame();
+
+            Assert.Equal("1", Text(ScreenType.Start, "TeamNumber"));
+            Assert.Equal("48", Text(ScreenType.Start, "TeamsTotal"));
+            Assert.Equal("1250", Text(ScreenType.Start, "Rating"));
+            var table = Scene.Screens[ScreenType.Start].transform.Find("RatingTable");
+            Assert.Equal(4, table.childCount);
+            Assert.Equal("GERMANY", table.GetChild(1).Find("Name").GetComponent<Text>().text);
+            Assert.Equal("Same", table.GetChild(1).Find("Movement").GetComponent<Image>().sprite.name);
+            Assert.Equal("AUTUMN CUP", Text(ScreenType.Start, "SeasonName"));
+            Assert.Equal("12 DAYS LEFT", Text(ScreenType.Start, "DaysLeft"));
+            Assert.Equal("NormalSeason", Scene.Screens[ScreenType.Start].transform.Find("SeasonBackground").GetComponent<Image>().sprite.name);
+            Assert.Equal("BRAZIL", Text(ScreenType.Start, "Country"));
+            Assert.False(Active(ScreenType.Start, "Continue"));
+
+            Host.Wait(2);
+
+            Assert.Equal(new[] {"GERMANY", "ARGENTINA", "FRANCE", "SPAIN"},
+                Enumerable.Range(0, 4).Select(i => Scene.Screens[ScreenType.Start].transform.Find($"TickerRow{i}/Country").GetComponent<Text>().text));
+        }
+
+        [Fact]
+        public void RatingArrowsShowMovesSinceTheLastSavedOrder()
+        {
+            var teams = SavedOrder(0, 2, 1, 3);
+            DataManagingUtility<TeamsRankings[]>.SaveDataWithBinarryFormatter(teams, "LastRating.binary");
+
+            StartGame();
+
+            var table = Scene.Screens[ScreenType.Start].transform.Find("RatingTable");
+            string Movement(int row) => table.GetChild(row).Find("Movement").GetComponent<Image>().sprite.name;
+            Assert.Equal(new[] {"Same", "Up", "Down", "Same"}, Enumerable.Range(0, 4).Select(Movement));
+        }
+
+        private static TeamsRankings[] SavedOrder(params int[] ids) =>
+            ids.Select(v => new TeamsRankings {TeamId = v, Name = new[] {"Brazil", "Germany", "Argentina", "France"}[v]}).ToArray();
+
+        [Fact]
+        public void PickerWrapsOverTheFortyEightTeamsAndKeepsTheChoice()
+        {
+            StartGame();
+
+            Host.Tap("Left");
+            Assert.Equal("SLOVAKIA", Text(ScreenType.Start, "TeamName"));
+            Assert.Equal("48", Text(ScreenType.Start, "TeamNumber"));
+            Host.Tap("Right");
+            Host.Tap("Right");
+            Assert.Equal("GERMANY", Text(ScreenType.Start, "TeamName"));
+
+            Host = new Host(SceneBuilder.Build());
+            StartGame();
+            Assert.Equal("GERMANY", Text(ScreenType.Start, "TeamName"));
+            Host.Tap("Start");
+            Assert.Equal(1, Cup.UserTeam.TeamId);
+        }
+
+        [Fact]
+        public void ContinueAndNewGameShowOnlyWhileACupIsSaved()
+        {
+            StartCup();
+            Scene.UIController.ShowScreen(ScreenType.Start);
+
+            Assert.True(Active(ScreenType.Start, "Continue"));
+            Assert.False(Active(ScreenType.Start, "Start"));
+            Assert.Equal("BRAZIL", Text(ScreenType.Start, "YourTeamName"));
+            Host.Tap("NewGame");
+            Assert.Equal(ScreenType.NewGameWarningScreen, OpenScreen);
+        }
+
+        [Fact]
+        public void AutoWorkStartsTheCupWithoutLeavingTheStartScreen()
+        {
+            SceneParts.Set(Scene.UIController, "_isAutoWork", true);
+            StartGame();
+
+            Host.Tap("Start");
+
+            Assert.Equal(ScreenType.Start, OpenScreen);
+            Assert.Equal(Scene.UIController.GetData.TeamsList[0].TeamId, Cup.UserTeam.TeamId);
+            Assert.Equal(1, PlayerPrefs.GetInt("TOURNAMENT_PARTICIPATIONS"));
+        }
+
+        [Fact]
+        public void TeamSelectionSnapsToTheDraggedTeamAndStartsTheCupWithIt()
+        {
+            StartGame();
+            Host.Tap("AllTeams");
+            Assert.False(Active(ScreenType.TeamSelection, "Select"));
+
+            Host.Drag("TeamsScroll", -660);
+
+            Assert.True(Active(ScreenType.TeamSelection, "Select"));
+            Host.Tap("Select");
+            Assert.Equal(ScreenType.GroupStage, OpenScreen);
+            Assert.Equal("France", Cup.UserTeam.Name);
+            Assert.Equal(7, PlayerPrefs.GetInt("CURRENT_CUP_TOURNAMENT"));
+        }
+
+        [Fact]
+        public void TeamSelectionKeepsTheSnapInsideTheList()
+        {
+            StartGame();
+            Host.Tap("AllTeams");
+
+            Host.Drag("TeamsScroll", -20000);
+            Host.Tap("Select");
+
+            Assert.Equal("Slovakia", Cup.UserTeam.Name);
+        }
+
+        [Fact]
+        public void OptionsShowTheUserAndTheirSoundAndPurchaseButtons()
+        {
+            StartGame();
+            Host.Tap("Options");
+
+            Assert.Equal("player4821", Text(ScreenType.Options, "Name"));
+            Assert.Equal("France", Text(ScreenType.Options, "Country"));
+            Assert.Equal("SoundOn", Scene.Screens[ScreenType.Options].transform.Find("Sound/SoundIcon").GetComponent<Image>().sprite.name);
+            Assert.False(Scene.Screens[ScreenType.Options].transform.Find("NewGame").GetComponent<Button>().interactable);
+
+            Host.Tap("Sound");
+            Assert.Equal(1, PlayerPrefs.GetInt("SOUND_STATE"));
+            Assert.Equal("SoundOff", Scene.Screens[ScreenType.Options].transform.Find("Sound/SoundIcon").GetComponent<Image>().sprite.name);
+            Host.Tap("NoAds");
+            Host.Tap("Restore");
+            Assert.False(PlayerPrefs.HasKey("no_ads"));
+
+            Host = new Host(SceneBuilder.Build());
+            StartGame();
+            Host.Tap("Options");
+            Assert.Equal("SoundOff", Scene.Screens[ScreenType.Options].transform.Find("Sound/SoundIcon").GetComponent<Image>().sprite.name);
+        }
+
+        [Fact]
+        public void SeasonCompletedListsTheLastSeasonsFinalistsInPositionOrder()
+        {
+            StartGame();
+
+            Scene.UIController.ShowScreen(ScreenType.SeasonCompletedScreen);
+
+            var teams = Scene.Screens[ScreenType.SeasonCompletedScreen].transform.Find("Teams");
+            var players = Scene.Screens[ScreenType.SeasonCompletedScreen].transform.Find("Players");
+            string Row(Transform view, int row, string field) => view.Find($"Row{row}/{field}").GetComponent<Text>().text;
+            Assert.Equal("06-01", teams.Find("StartDate").GetComponent<Text>().text);
+            Assert.Equal("08-31", teams.Find("EndDate").GetComponent<Text>().text);
+            Assert.Equal(new[] {"SPAIN", "GERMANY", "FRANCE"}, Enumerable.Range(1, 3).Select(i => Row(teams, i, "Name")));
+            Assert.Equal(new[] {"KAISER", "COQ", "LION"}, Enumerable.Range(1, 3).Select(i => Row(players, i, "Name")));
+            Assert.Equal("1", Row(players, 1, "Position"));
+            Assert.Equal(new Color(1, 0.84f, 0), teams.Find("Row1/Name").GetComponent<Text>().color);
+        }
+
+        [Fact]
+        public void TooFewFinalistsLeaveTheRowsUnfilled()
+        {
+            StartGame();
+            Scene.UIController.GetData.SeasonTeamsFinalists[2].RemoveAt(0);
+
+            Scene.UIController.ShowScreen(ScreenType.SeasonCompletedScreen);
+
+            var teams = Scene.Screens[ScreenType.SeasonCompletedScreen].transform.Find("Teams");
+            Assert.Equal("", teams.Find("Row1/Name").GetComponent<Text>().text);
+            Assert.Equal("KAISER", Scene.Screens[ScreenType.SeasonCompletedScreen].transform.Find("Players/Row1/Name").GetComponent<Text>().text);
+        }
+
+        [Fact]
+        public void AnEmptyCountryListLeavesTheTickerEmpty()
+        {
+            StartGame();
+            Scene.UIController.GetData.CountrysRankings.Clear();
+
+            Scene.UIController.ShowScreen(ScreenType.Start);
+            Host.Wait(3);
+
+            Assert.False(Active(ScreenType.Start, "TickerRow0"));
+        }
+
+        [Fact]
+        public void ATeamIdNotInTheDataCannotBeTheUsersTeam()
+        {
+            StartGame();
+            Cup.InitializeCompetition(Scene.UIController.GetCupFeatures(Tournament.WorldCup));
+
+            Assert.Throws<System.InvalidOperationException>(() => Cup.SelectUserTeam(999));
+        }
+    }
+}
