@@ -46,6 +46,18 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// From a new cup through Next and Play to the end of the first round of kicks.
+        /// </summary>
+        private void StartMatchAndKickOnce()
+        {
+            StartCup();
+            Host.Tap("Next");
+            Host.Tap("Play");
+            Host.Swipe("up");
+            Host.Wait(7);
+        }
+
         private MatchResult StoredResult => (MatchResult) PlayerPrefs.GetInt(CupParameters.LastMatchResultSaveKey);
 
         [Fact]
@@ -90,11 +102,7 @@ namespace Tests
         public void AGroupMatchCanEndDrawnAfterFiveKicksASide()
         {
             _aiScores = _ => true;
-            StartCup();
-            Host.Tap("Next");
-            Host.Tap("Play");
-            Host.Swipe("up");
-            Host.Wait(7);
+            StartMatchAndKickOnce();
             Assert.Equal("ShotInGoal", Shot("User", 1));
             Assert.Equal("ShotInGoal", Shot("AI", 1));
             Assert.Equal("ShotAbsent", Shot("User", 2));
@@ -131,11 +139,7 @@ namespace Tests
         {
             _userScores = _ => false;
             _aiScores = _ => true;
-            StartCup();
-            Host.Tap("Next");
-            Host.Tap("Play");
-            Host.Swipe("up");
-            Host.Wait(7);
+            StartMatchAndKickOnce();
             Host.Tap("Pause");
             Assert.Equal("1", Text(ScreenType.PauseScreen, Cup.CurrentUserMatch.HomeTeam == Cup.UserTeam ? "GuestScore" : "HomeScore"));
             Host.Tap("Resume");
@@ -168,6 +172,13 @@ namespace Tests
             var facing = kicker.rotation * Vector3.forward;
             Assert.True(Vector3.Dot(facing.normalized, (ball - kicker.position).normalized) > 0.99f);
             Assert.Equal(kicker.rotation.y, Scene.KickerSplineWalker.Spline.transform.rotation.y, 4);
+
+            Host.Swipe("up");
+            Host.Wait(2.5f);
+
+            Assert.True(kicker.GetComponent<Animator>().GetBool("KickStateMachine"));
+            Assert.Equal(0, (Scene.KickerSplineWalker.Spline.GetPoint(1) - kicker.position).magnitude, 3);
+            Assert.Equal(3, (Scene.KickerSplineWalker.Spline.GetPoint(0) - kicker.position).magnitude, 1);
         }
 
         public new void Dispose()
