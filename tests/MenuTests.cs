@@ -34,9 +34,9 @@ namespace Tests
             Assert.Equal("BRAZIL", Text(ScreenType.Start, "Country"));
             Assert.False(Active(ScreenType.Start, "Continue"));
 
-            Host.Wait(2);
+            Host.Wait(4);
 
-            Assert.Equal(new[] {"GERMANY", "ARGENTINA", "FRANCE", "SPAIN"},
+            Assert.Equal(new[] {"ARGENTINA", "FRANCE", "SPAIN", "ENGLAND"},
                 Enumerable.Range(0, 4).Select(i => Scene.Screens[ScreenType.Start].transform.Find($"TickerRow{i}/Country").GetComponent<Text>().text));
         }
 

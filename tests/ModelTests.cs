@@ -17,7 +17,9 @@ namespace Tests
         public void RoundRobinPlaysEachPairOnceWithTheDaysMatchesDisjoint()
         {
             var group = new Group<Team>(Teams(4), 4);
+            var nextDraw = new Group<Team>(Teams(4), 4);
 
+            Assert.Equal('a', nextDraw.GroupChar);
             Assert.Equal(6, group.Matches.Length);
             Assert.Equal(6, group.Matches.Select(v => (System.Math.Min(v.HomeTeam.TeamId, v.GuestTeam.TeamId), System.Math.Max(v.HomeTeam.TeamId, v.GuestTeam.TeamId))).Distinct().Count());
             for (var day = 0; day < 3; day++)
