@@ -21,7 +21,14 @@ namespace Example
             {
                 if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
                 Console.WriteLine($"> {line.Trim()}");
-                Console.Write(host.Run(line));
+                try
+                {
+                    Console.Write(host.Run(line));
+                }
+                catch (Exception exception) when (exception is InvalidOperationException || exception is IndexOutOfRangeException || exception is FormatException)
+                {
+                    Console.WriteLine($"cannot do that: {exception.Message}");
+                }
             }
 
             return 0;
