@@ -17,8 +17,6 @@ namespace UnityEngine
         public static string version { get; set; } = "1.0";
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        public static void Quit() { }
-
         static string Prepare(string folder) { Directory.CreateDirectory(folder); return folder; }
         internal static void RaiseLog(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
     }

@@ -76,17 +76,6 @@ namespace UnityEngine
             set { _materials = value == null ? new Material[0] : (Material[])value.Clone(); _instanced = false; }
         }
 
-        public Material sharedMaterial
-        {
-            get => _materials.Length > 0 ? _materials[0] : null;
-            set
-            {
-                if (_materials.Length == 0) _materials = new Material[1];
-                _materials[0] = value;
-                _instanced = false;
-            }
-        }
-
         /// <summary>On first access each shared material is replaced by an instance copy "&lt;name&gt; (Instance)".</summary>
         public Material[] materials
         {
@@ -108,22 +97,16 @@ namespace UnityEngine
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
 
-    /// <summary>Parameter store only (no state machine): a trigger stays set until ResetTrigger.</summary>
+    /// <summary>Parameter store only (no state machine): a trigger, once set, stays set.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public float speed { get; set; } = 1f;
 
         public void SetTrigger(string name) => bools[name] = true;
-        public void ResetTrigger(string name) => bools[name] = false;
-        public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
     }
 }

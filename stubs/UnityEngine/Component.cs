@@ -35,6 +35,5 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) { if (routine != null && ReferenceEquals(routine.owner, this)) EngineLoop.Finish(routine); }
-        public void StopAllCoroutines() => EngineLoop.StopAll(this);
     }
 }

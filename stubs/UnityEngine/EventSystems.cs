@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not rebuilt): UnityEngine.EventSystems — pointer data and drag handler interfaces.
+// Stand-in for the Unity engine (not rebuilt): UnityEngine.EventSystems — pointer data.
 namespace UnityEngine.EventSystems
 {
     public class PointerEventData
@@ -6,8 +6,4 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
         public Vector2 position { get; set; }
     }
-
-    public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 }

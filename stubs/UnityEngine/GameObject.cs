@@ -54,7 +54,6 @@ namespace UnityEngine
         }
 
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {

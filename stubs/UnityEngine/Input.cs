@@ -6,11 +6,8 @@ namespace UnityEngine
         static bool held, down, up;
 
         public static Vector3 mousePosition { get; private set; }
-        public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        /// <summary>The host drives a mouse only, so there are no touches (as on desktop Unity).</summary>
-        public static int touchCount => 0;
 
         /// <summary>Not Unity API: the host reports the left button and pointer. Down/Up last until the end of the next EngineLoop.Step.</summary>
         public static void SetMouse(bool pressed, Vector3 position)

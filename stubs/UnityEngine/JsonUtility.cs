@@ -16,9 +16,8 @@ namespace UnityEngine
         };
 
         public static T FromJson<T>(string json) => string.IsNullOrEmpty(json) ? default : JsonSerializer.Deserialize<T>(json, Options);
-        public static string ToJson(object obj) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), Options);
 
-        /// <summary>Like Unity, properties are not serialized (also keeps Vector3.normalized from recursing).</summary>
+        /// <summary>Like Unity, properties are not serialized .</summary>
         static void FieldsOnly(JsonTypeInfo info)
         {
             if (info.Kind != JsonTypeInfoKind.Object) return;

@@ -58,10 +58,8 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
@@ -162,12 +160,6 @@ namespace UnityEngine
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1f);
-            return dot > 0.999999f ? 0f : (float)(Math.Acos(dot) * 2 * Mathf.Rad2Deg);
-        }
     }
 
     [Serializable]
@@ -178,9 +170,7 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static Color white => new Color(1, 1, 1);
-        public static Color black => new Color(0, 0, 0);
         public static Color red => new Color(1, 0, 0);
-        public static Color green => new Color(0, 1, 0);
         public static Color blue => new Color(0, 0, 1);
         public static Color clear => new Color(0, 0, 0, 0);
 
@@ -211,22 +201,12 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float Sqrt(float f) => (float)Math.Sqrt(f);
-        public static float Sin(float f) => (float)Math.Sin(f);
-        public static float Cos(float f) => (float)Math.Cos(f);
-        public static float Round(float f) => (float)Math.Round(f);   // halves to even, like Unity
-        public static int RoundToInt(float f) => (int)Math.Round(f);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static bool Approximately(float a, float b) =>
-            Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
     }
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
+        static readonly System.Random rng = new System.Random();
 
-        public static void InitState(int seed) => rng = new System.Random(seed);
         /// <summary>Uniform in [0, 1], both ends included.</summary>
         public static float value => (float)(rng.Next() / (double)(int.MaxValue - 1));
         public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);

@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 
 namespace UnityEngine
 {
@@ -13,12 +12,11 @@ namespace UnityEngine
         {
             public Dictionary<string, string> strings = new Dictionary<string, string>();
             public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
         }
 
         static readonly JsonSerializerOptions Options = new JsonSerializerOptions
         {
-            IncludeFields = true, WriteIndented = true, NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
+            IncludeFields = true, WriteIndented = true,
         };
         static Store store;
         static string loadedFrom;
@@ -40,15 +38,11 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; Save(); }
         public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Save(); }
 
         public static string GetString(string key, string defaultValue = "") => Data.strings.TryGetValue(key, out var v) ? v : defaultValue;
         public static int GetInt(string key, int defaultValue = 0) => Data.ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Data.floats.TryGetValue(key, out var v) ? v : defaultValue;
 
-        public static bool HasKey(string key) => Data.strings.ContainsKey(key) || Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key);
-        public static void DeleteKey(string key) { Remove(key); Save(); }
-        public static void DeleteAll() { Data.strings.Clear(); Data.ints.Clear(); Data.floats.Clear(); Save(); }
+        public static bool HasKey(string key) => Data.strings.ContainsKey(key) || Data.ints.ContainsKey(key);
 
         public static void Save()
         {
@@ -57,6 +51,6 @@ namespace UnityEngine
             File.WriteAllText(FilePath, JsonSerializer.Serialize(data, Options));
         }
 
-        static void Remove(string key) { Data.strings.Remove(key); Data.ints.Remove(key); Data.floats.Remove(key); }
+        static void Remove(string key) { Data.strings.Remove(key); Data.ints.Remove(key); }
     }
 }

@@ -79,6 +79,5 @@ namespace UnityEngine.UI
     public class GridLayoutGroup : LayoutGroup
     {
         public Vector2 spacing { get; set; }
-        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
     }
 }

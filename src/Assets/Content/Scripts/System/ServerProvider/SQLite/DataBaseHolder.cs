@@ -29,8 +29,6 @@ namespace Assets.Content.Scripts.System.ServerProvider.SQLite
         public IDictionary<int, List<SeasonTeamsFinalistsData>> SeasonTeamsFinalists { get; private set; }
         public string MinimalAppVersion { get; private set; }
 
-        public bool IsLoaded => TeamsList != null;
-
         public void LoadDataBase()
         {
             var data = JsonUtility.FromJson<DataBaseData>(
