@@ -13,6 +13,8 @@ namespace Tests
     /// </summary>
     public class MenuTests : GameTest
     {
+        private Transform Find(ScreenType screen, string path) => Scene.Screens[screen].transform.Find(path);
+
         private bool Active(ScreenType screen, string name) =>
             Scene.Screens[screen].transform.Find(name).gameObject.activeInHierarchy;
 
@@ -33,6 +35,7 @@ namespace Tests
             Assert.Equal("NormalSeason", Scene.Screens[ScreenType.Start].transform.Find("SeasonBackground").GetComponent<Image>().sprite.name);
             Assert.Equal("BRAZIL", Text(ScreenType.Start, "Country"));
             Assert.False(Active(ScreenType.Start, "Continue"));
+            Assert.Equal("0", Scene.Root.transform.Find("World/StartPlayerModel").GetComponent<SkinnedMeshRenderer>().materials[1].mainTexture.name);
 
             Host.Wait(4);
 
@@ -84,6 +87,8 @@ namespace Tests
             Assert.True(Active(ScreenType.Start, "Continue"));
             Assert.False(Active(ScreenType.Start, "Start"));
             Assert.Equal("BRAZIL", Text(ScreenType.Start, "YourTeamName"));
+            Host.Tap("Options");
+            Assert.True(Scene.Screens[ScreenType.Options].transform.Find("NewGame").GetComponent<Button>().interactable);
             Host.Tap("NewGame");
             Assert.Equal(ScreenType.NewGameWarningScreen, OpenScreen);
         }
@@ -112,6 +117,7 @@ namespace Tests
 
             Assert.True(Active(ScreenType.TeamSelection, "Select"));
             Host.Tap("Select");
+            Assert.True(Find(ScreenType.TeamSelection, "TeamsScroll/Content").GetChild(3).Find("Selected").gameObject.activeSelf);
             Assert.Equal(ScreenType.GroupStage, OpenScreen);
             Assert.Equal("France", Cup.UserTeam.Name);
             Assert.Equal(7, PlayerPrefs.GetInt("CURRENT_CUP_TOURNAMENT"));
