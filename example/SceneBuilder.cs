@@ -269,7 +269,7 @@ namespace Example
         {
             var view = Object(name, parent).transform;
             return Add<MatchView>(view.gameObject, "_homeTeamName", Text(view, "Home"), "_homeTeamIcon", Image(view, "HomeIcon"),
-                "_homeScore", Text(view, "HomeScore"), "_unplayedStateObject", Text(view, "Vs", "-:-").gameObject,
+                "_homeScore", Text(view, "HomeScore"), "_unplayedStateObject", Hidden(Text(view, "Vs", "-:-")),
                 "_guestScore", Text(view, "GuestScore"), "_guestTeamIcon", Image(view, "GuestIcon"), "_guestTeamName", Text(view, "Guest"),
                 "_homeMask", Hidden(Image(view, "HomeMask", Placeholder("Mask"))), "_guestMask", Hidden(Image(view, "GuestMask", Placeholder("Mask"))),
                 "_highlightedBackgrounds", new[] {Hidden(Image(view, "HomeLit", Placeholder("Highlight"))), Hidden(Image(view, "GuestLit", Placeholder("Highlight")))});
