@@ -27,12 +27,4 @@ namespace Assets.Content.Scripts.System
             }
         }
     }
-
-    /// <summary>
-    /// Events shared across the program.
-    /// </summary>
-    public class EventsHolder : Singleton<EventsHolder>
-    {
-        public global::System.Action<ServerProvider.ServerDataUpdateStatus> UpdateServerDataEvent;
-    }
 }
