@@ -50,6 +50,8 @@ namespace Example
     public static class SceneBuilder
     {
         private static readonly string[] SkinMaterials = {"Skin", "Kit", "Boots"};
+        // Gold, silver and bronze for the first three rows of a rating.
+        private static readonly Color[] PodiumColors = {new Color(1, 0.84f, 0), new Color(0.75f, 0.75f, 0.75f), new Color(0.8f, 0.5f, 0.2f)};
 
         public static Scene Build()
         {
@@ -112,7 +114,7 @@ namespace Example
                 "_ratingContentHolder", Object("RatingTable", start.transform).transform, "_ratingElementPrefab", ratingRow,
                 "_gameExistsStateObjects", new[] {startButtons["Continue"], startButtons["NewGame"]},
                 "_gameAbsendStateObjects", new[] {startButtons["Start"], startButtons["Left"], startButtons["Right"]},
-                "_ratingHighlightColors", new[] {new Color(1, 0.84f, 0), new Color(0.75f, 0.75f, 0.75f), new Color(0.8f, 0.5f, 0.2f)},
+                "_ratingHighlightColors", PodiumColors,
                 "_teamInStartScreen", TeamInStartScreen(start, ""), "_yourTeamInStartScrean", TeamInStartScreen(start, "Your"),
                 "_playerModelMeshRenderer", startModel.GetComponent<SkinnedMeshRenderer>(),
                 "_pawnAnimatorControllerManager", startModel.GetComponent<PawnAnimatorControllerManager>(),
@@ -242,7 +244,7 @@ namespace Example
             var season = Screen(ScreenType.SeasonCompletedScreen);
             var seasonScreen = Add<SeasonCompletedScreen>(season, "_uiController", uiController,
                 "_bestTeamsView", SeasonInfo(season, "Teams", prefabs, 3), "_bestPlayersView", SeasonInfo(season, "Players", prefabs, 3),
-                "_ratingHighlightColors", new[] {new Color(1, 0.84f, 0), new Color(0.75f, 0.75f, 0.75f), new Color(0.8f, 0.5f, 0.2f)});
+                "_ratingHighlightColors", PodiumColors);
             Back(season, "HallOfFame", seasonScreen.OnGoToHallOfFameButtonClicked);
             Back(season, "Options", seasonScreen.OnOptionsButtonClicked);
             Back(season, "Close", seasonScreen.Close);
