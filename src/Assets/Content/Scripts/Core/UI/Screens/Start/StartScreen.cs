@@ -217,6 +217,13 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Start
 
         private void InitializePlayersRatingData()
         {
+            // The ticker is filled once; a later show restarts it where it was.
+            if (_playersRatingDataIsInitialized)
+            {
+                _ticker.Initialize();
+                return;
+            }
+            _playersRatingDataIsInitialized = true;
             _playersInfo = _uiController.GetData.CountrysRankings;
             // Sorts the shared list in place, highest ranking first, so the ticker lists countries
             // best first.
@@ -482,6 +489,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Start
 
         private void SignTickerEvent()
         {
+            UnSignTickerEvent();
             _ticker.OnUpdateTickerContentView += UpdateTickerContent;
         }
 
