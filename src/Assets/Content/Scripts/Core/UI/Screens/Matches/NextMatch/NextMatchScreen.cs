@@ -63,6 +63,8 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Matches.NextMatch {
         }
         private void UpdateCurrentUserMatchView(global::Match<Team> match) {
             _currentMatchView.Initialize(match, false);
+            _currentMatchView.SetHomeTeamIcon(_uiController.GetContentProvider.GetTeamIcon(match.HomeTeam.TeamId));
+            _currentMatchView.SetGuestTeamIcon(_uiController.GetContentProvider.GetTeamIcon(match.GuestTeam.TeamId));
         }
 
         /// <summary>
