@@ -11,6 +11,7 @@ using Assets.Content.Scripts.Core.UI.Screens.HallOfFame;
 using Assets.Content.Scripts.Core.UI.Screens.HUDScreen;
 using Assets.Content.Scripts.Core.UI.Screens.Matches.NextMatch;
 using Assets.Content.Scripts.Core.UI.Screens.NeedUpdate;
+using Assets.Content.Scripts.Core.UI.Screens.NewGameWarning;
 using Assets.Content.Scripts.Core.UI.Screens.NoInternet;
 using Assets.Content.Scripts.Core.UI.Screens.Options;
 using Assets.Content.Scripts.Core.UI.Screens.QuickLoading;
@@ -255,7 +256,12 @@ namespace Example
                 Back(panel, "Continue", () => uiController.ShowScreen(ScreenType.Start));
             }
 
-            foreach (var type in new[] {ScreenType.RatingScreen, ScreenType.HallOfFameScreen, ScreenType.NewGameWarningScreen, ScreenType.CountrySelectionScreen})
+            var newGameWarning = Screen(ScreenType.NewGameWarningScreen);
+            Text(newGameWarning.transform, "Title", "THE SAVED CUP WILL BE LOST");
+            var newGameWarningScreen = Add<NewGameWarningScreen>(newGameWarning, ui);
+            Back(newGameWarning, "Confirm", newGameWarningScreen.OnConfirmButtonClicked);
+            Back(newGameWarning, "Back", newGameWarningScreen.Close);
+            foreach (var type in new[] {ScreenType.RatingScreen, ScreenType.HallOfFameScreen, ScreenType.CountrySelectionScreen})
             {
                 var panel = Screen(type);
                 Text(panel.transform, "Title", type.ToString().ToUpper());

@@ -35,6 +35,8 @@ namespace Tests
             Assert.Equal("GROUP - MATCH 1", TextAt(ScreenType.NextMatch, "Title"));
             Assert.False(Find(ScreenType.NextMatch, "CupIcon").gameObject.activeSelf);
             Assert.Equal(Cup.CurrentUserMatch.HomeTeam.ShortName, TextAt(ScreenType.NextMatch, "Match/Home"));
+            Assert.Equal(Cup.CurrentUserMatch.HomeTeam.TeamId.ToString(), Find(ScreenType.NextMatch, "Match/HomeIcon").GetComponent<Image>().sprite.name);
+            Assert.Equal(Cup.CurrentUserMatch.GuestTeam.TeamId.ToString(), Find(ScreenType.NextMatch, "Match/GuestIcon").GetComponent<Image>().sprite.name);
             var guestModel = Scene.Root.transform.Find("World/GuestPlayerModel");
             Assert.Equal(Cup.CurrentUserMatch.GuestTeam.TeamId.ToString(), guestModel.GetComponent<SkinnedMeshRenderer>().materials[1].mainTexture.name);
             Assert.True(guestModel.GetComponent<Animator>().GetBool("isWarmUp"));

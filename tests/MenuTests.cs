@@ -1,5 +1,7 @@
 using System.Linq;
 using Assets.Content.Scripts.Core.UI.Screens;
+using Assets.Content.Scripts.System;
+using Assets.Content.Scripts.System.ServerProvider;
 using Assets.Content.Scripts.System.ServerProvider.SQLite;
 using Example;
 using UnityEngine;
@@ -40,6 +42,22 @@ namespace Tests
             Host.Wait(4);
 
             Assert.Equal(new[] {"ARGENTINA", "FRANCE", "SPAIN", "ENGLAND"},
+                Enumerable.Range(0, 4).Select(i => Scene.Screens[ScreenType.Start].transform.Find($"TickerRow{i}/Country").GetComponent<Text>().text));
+        }
+
+        [Fact]
+        public void TheTickerGoesOnOneCountryAStepHoweverOftenTheStartScreenIsShown()
+        {
+            StartGame();
+            for (var i = 0; i < 2; i++)
+            {
+                Host.Tap("Options");
+                Host.Tap("Back");
+            }
+
+            Host.Wait(2.1f);
+
+            Assert.Equal(new[] {"GERMANY", "ARGENTINA", "FRANCE", "SPAIN"},
                 Enumerable.Range(0, 4).Select(i => Scene.Screens[ScreenType.Start].transform.Find($"TickerRow{i}/Country").GetComponent<Text>().text));
         }
 
@@ -91,6 +109,23 @@ namespace Tests
             Assert.True(Scene.Screens[ScreenType.Options].transform.Find("NewGame").GetComponent<Button>().interactable);
             Host.Tap("NewGame");
             Assert.Equal(ScreenType.NewGameWarningScreen, OpenScreen);
+            Host.Tap("Back");
+            Assert.Equal(1, Cup.CupMarker);
+        }
+
+        [Fact]
+        public void ConfirmingANewGameDeletesTheSavedCupAndOffersStart()
+        {
+            StartCup();
+            Scene.UIController.ShowScreen(ScreenType.Start);
+            Host.Tap("NewGame");
+
+            Host.Tap("Confirm");
+
+            Assert.Equal(ScreenType.Start, OpenScreen);
+            Assert.True(Active(ScreenType.Start, "Start"));
+            Assert.False(Active(ScreenType.Start, "Continue"));
+            Assert.False(DataManagingUtility<CupData>.DataExists("/Cup_save.binary"));
         }
 
         [Fact]
@@ -193,10 +228,12 @@ namespace Tests
         [Fact]
         public void AnEmptyCountryListLeavesTheTickerEmpty()
         {
-            StartGame();
-            Scene.UIController.GetData.CountrysRankings.Clear();
+            Singleton<EventsHolder>.Instance.UpdateServerDataEvent += v =>
+            {
+                if (v == ServerDataUpdateStatus.LoadDataBase) Scene.UIController.GetData.CountrysRankings.Clear();
+            };
 
-            Scene.UIController.ShowScreen(ScreenType.Start);
+            StartGame();
             Host.Wait(3);
 
             Assert.False(Active(ScreenType.Start, "TickerRow0"));
