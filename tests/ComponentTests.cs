@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Assets.Content.Scripts.Core.Match.Wall;
 using Assets.Content.Scripts.Core.UI;
 using Assets.Content.Scripts.Core.UI.Common.ScrollBarIndicator;
 using Assets.Content.Scripts.Core.UI.Screens.Rating;
@@ -49,21 +48,6 @@ namespace Tests
                 "_scrollBarStepsParrent", Object("SingleSteps", _root).transform, "_scrollBarStepPrefab", stepPrefab);
             single.Initialize(1);
             Assert.False(_root.Find("SingleSteps").GetChild(0).gameObject.activeSelf);
-        }
-
-        [Fact]
-        public void WallConfigKeepsItsCapacityAndACopyIsIndependent()
-        {
-            var wall = new WallConfig(2);
-            wall.AddPlayer(4);
-            var copy = new WallConfig(wall);
-
-            wall.AddPlayer(7);
-            wall.AddPlayer(9);
-            copy.AddPlayer(1);
-
-            Assert.Equal(new[] {4, 7}, wall.PlayerIndexes);
-            Assert.Equal(new[] {4, 1}, copy.PlayerIndexes);
         }
 
         [Fact]

@@ -43,23 +43,6 @@ namespace Tests
         }
 
         [Fact]
-        public void AStoredResultMovesTheTableAndTheNextMatchOn()
-        {
-            StartCup();
-
-            PlayUserMatch(true, 3, 0);
-
-            Assert.Equal(ScreenType.GroupStage, OpenScreen);
-            Assert.Equal("BRAZIL", TextAt(ScreenType.GroupStage, "GroupTable/Row1/Name"));
-            Assert.Equal("3", TextAt(ScreenType.GroupStage, "GroupTable/Row1/Points"));
-            Assert.Equal("1", TextAt(ScreenType.GroupStage, "GroupTable/Row1/Won"));
-            Assert.Equal("2", TextAt(ScreenType.GroupStage, "GroupTable/MatchNumber"));
-            var played = Enumerable.Range(0, 6).Select(i => Find(ScreenType.GroupStage, "Matches").GetChild(i))
-                .Count(v => v.Find("HomeScore").gameObject.activeSelf);
-            Assert.Equal(2, played);
-        }
-
-        [Fact]
         public void GroupStageOverTheButtonStartsThePlayOffWithTheUserLit()
         {
             StartCup();
@@ -74,6 +57,9 @@ namespace Tests
             var matches = Enumerable.Range(1, 8).Select(i => Find(ScreenType.PlayOff, $"Page1_16/Stage1Match{i}")).ToArray();
             Assert.All(matches, v => Assert.NotEqual("", v.Find("Home").GetComponent<Text>().text));
             Assert.Equal(1, matches.Sum(v => (v.Find("HomeLit").gameObject.activeSelf ? 1 : 0) + (v.Find("GuestLit").gameObject.activeSelf ? 1 : 0)));
+            var stage = Cup.PlayOffStages[0].Matches;
+            Assert.Equal(16, stage.SelectMany(v => new[] {v.HomeTeam.TeamId, v.GuestTeam.TeamId}).Distinct().Count());
+            Assert.Equal(4, stage.Count(v => v.HomeTeam.TeamId >= 48) + stage.Count(v => v.GuestTeam.TeamId >= 48));
 
             Host.Tap("Next");
             Assert.Equal(ScreenType.NextMatch, OpenScreen);

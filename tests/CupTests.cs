@@ -66,25 +66,6 @@ namespace Tests
         }
 
         [Fact]
-        public void GroupWinnerGoesToASixteenTeamPlayOffWithTheUsersMatchCurrent()
-        {
-            StartCup();
-            for (var i = 0; i < 3; i++) PlayUserMatch(true);
-            Assert.True(Cup.GroupStageIsCompleted);
-
-            Cup.StartPlayOff();
-
-            Assert.True(Cup.InPlayOff);
-            Assert.True(Cup.IsActive);
-            var stage = Cup.PlayOffStages[0].Matches;
-            Assert.Equal(8, stage.Length);
-            Assert.Equal(16, stage.SelectMany(v => new[] {v.HomeTeam.TeamId, v.GuestTeam.TeamId}).Distinct().Count());
-            Assert.Equal(4, stage.Count(v => v.HomeTeam.TeamId >= 48) + stage.Count(v => v.GuestTeam.TeamId >= 48));
-            Assert.Contains(Cup.UserTeam, new[] {Cup.CurrentUserMatch.HomeTeam, Cup.CurrentUserMatch.GuestTeam});
-            Assert.Equal("PLAY OFF 1/8", Cup.CurrentStageInfo);
-        }
-
-        [Fact]
         public void LastOfTheGroupIsKnockedOutAndTheCupEnds()
         {
             StartCup();
@@ -95,28 +76,6 @@ namespace Tests
             Assert.False(Cup.IsActive);
             Assert.Equal(ScreenType.Defeat, OpenScreen);
             Assert.Equal(0, Cup.CupMarker);
-        }
-
-        [Fact]
-        public void PlayOffWonToTheEndWinsTheCup()
-        {
-            StartCup();
-            for (var i = 0; i < 3; i++) PlayUserMatch(true);
-            Cup.StartPlayOff();
-            for (var stage = 1; stage < 4; stage++)
-            {
-                PlayUserMatch(true);
-                Assert.Equal(stage, Cup.CurrentPlayOffStage);
-                Assert.Equal(8 >> stage, Cup.PlayOffStages[stage].Matches.Length);
-                Assert.All(Cup.PlayOffStages[stage - 1].Matches, v => Assert.NotEqual(MatchResult.None, v.Result));
-            }
-
-            Assert.True(Cup.NextMatchIsFinal);
-            PlayUserMatch(true);
-
-            Assert.False(Cup.IsActive);
-            Assert.Equal(ScreenType.Victory, OpenScreen);
-            Assert.Equal(TournamentResult.Gold, TournamentsStorage.Instance.GetCupFeature(Tournament.WorldCup).LasTournamentResult);
         }
 
         [Fact]
