@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset(string text) { this.text = text; }
+        internal TextAsset(string text) { this.text = text; }
         public string text { get; }
     }
 
@@ -15,47 +15,22 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public int width { get; }
-        public int height { get; }
+        public Texture2D(int width, int height) { }
 
-        /// <summary>A texture named after the file, sized from its PNG or JPEG header (0x0 if unknown).</summary>
-        internal static Texture2D FromFile(string file)
-        {
-            var (w, h) = ImageSize(File.ReadAllBytes(file));
-            return new Texture2D(w, h) { name = Path.GetFileNameWithoutExtension(file) };
-        }
-
-        static (int, int) ImageSize(byte[] b)
-        {
-            if (b.Length >= 24 && b[0] == 0x89 && b[1] == (byte)'P' && b[2] == (byte)'N' && b[3] == (byte)'G')
-                return ((b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19], (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23]);
-            if (b.Length < 4 || b[0] != 0xFF || b[1] != 0xD8) return (0, 0);
-            for (int i = 2; i + 8 < b.Length && b[i] == 0xFF; i += 2 + ((b[i + 2] << 8) | b[i + 3]))
-            {   // JPEG: walk the segments to a start-of-frame marker (FFC0..FFCF except C4, C8, CC)
-                byte m = b[i + 1];
-                if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
-                    return ((b[i + 7] << 8) | b[i + 8], (b[i + 5] << 8) | b[i + 6]);
-            }
-            return (0, 0);
-        }
+        /// <summary>A texture named after the file.</summary>
+        internal static Texture2D FromFile(string file) => new Texture2D(0, 0) { name = Path.GetFileNameWithoutExtension(file) };
     }
 
     [Serializable]
     public struct Rect
     {
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public float x { get; set; }
-        public float y { get; set; }
-        public float width { get; set; }
-        public float height { get; set; }
+        public Rect(float x, float y, float width, float height) { }
     }
 
     public class Sprite : Object
     {
-        internal Sprite(Texture2D texture) { this.texture = texture; }
-        public Texture2D texture { get; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite(texture);
+        internal Sprite() { }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
     }
 
     public class Material : Object
@@ -94,7 +69,6 @@ namespace UnityEngine
         public Material material { get { var all = materials; return all.Length > 0 ? all[0] : null; } }
     }
 
-    public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
 
     /// <summary>Parameter store only (no state machine): a trigger, once set, stays set.</summary>

@@ -12,16 +12,16 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
+        internal readonly string header;
         public HeaderAttribute(string header) { this.header = header; }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class | AttributeTargets.Struct, AllowMultiple = true)]
     public class SpaceAttribute : Attribute
     {
-        public readonly float height;
+        internal readonly float height;
         public SpaceAttribute() : this(8f) { }
-        public SpaceAttribute(float height) { this.height = height; }
+        internal SpaceAttribute(float height) { this.height = height; }
     }
 
     /// <summary>AddComponent first adds the required component when the object lacks it.</summary>

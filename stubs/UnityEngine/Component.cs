@@ -9,24 +9,9 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
     }
 
-    public class Behaviour : Component
-    {
-        bool _enabled = true;
-
-        public bool enabled
-        {
-            get => _enabled;
-            set
-            {
-                if (_enabled == value) return;
-                _enabled = value;
-                if (this is MonoBehaviour mb) EngineLoop.EnabledChanged(mb);
-            }
-        }
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {

@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
     }
 
     public class YieldInstruction { }
@@ -20,13 +19,12 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    /// <summary>Handle of a running coroutine: a stack of enumerators (nested routines run on top).</summary>
+    /// <summary>Handle of a running coroutine.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal float waitLeft;        // seconds still to wait (WaitForSeconds)
-        internal Coroutine waitFor;     // another coroutine to finish first
         internal bool done;
         internal int lastFrame;         // frame in which it last ran; it runs at most once per frame
         internal Coroutine() { }
@@ -45,7 +43,6 @@ namespace UnityEngine
         {
             frame++;
             Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
             var behaviours = new List<MonoBehaviour>();
             foreach (var go in objects)
                 foreach (var c in go.components)
@@ -71,11 +68,11 @@ namespace UnityEngine
             objects.Clear();
             coroutines.Clear();
             frame = 0;
-            Time.time = Time.deltaTime = 0;
+            Time.deltaTime = 0;
             Input.Clear();
         }
 
-        static bool Running(MonoBehaviour mb) => !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
+        static bool Running(MonoBehaviour mb) => !mb.destroyed && mb.gameObject.activeInHierarchy;
 
         /// <summary>Calls a parameterless message method by name (private or public, declared anywhere below MonoBehaviour).</summary>
         static object Send(MonoBehaviour mb, string message)
@@ -122,12 +119,6 @@ namespace UnityEngine
             if (!mb.enabledState) return;
             mb.enabledState = false;
             Send(mb, "OnDisable");
-        }
-
-        internal static void EnabledChanged(MonoBehaviour mb)
-        {
-            if (!mb.awoken) return;          // activation will deliver OnEnable later
-            if (mb.enabled) Awaken(mb); else Disable(mb);
         }
 
         // ---- destruction ----
@@ -177,14 +168,13 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + mb.gameObject.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = mb };
-            c.stack.Push(routine);
+            var c = new Coroutine { owner = mb, routine = routine };
             coroutines.Add(c);
             Advance(c);                     // runs up to its first yield right away
             return c;
         }
 
-        /// <summary>Resumes a coroutine if what it waits for is over, and runs it to its next yield.</summary>
+        /// <summary>Resumes a coroutine if its wait is over, and runs it to its next yield.</summary>
         static void Advance(Coroutine c)
         {
             c.lastFrame = frame;
@@ -194,33 +184,13 @@ namespace UnityEngine
                 if (c.waitLeft > 1e-5f) return;
                 c.waitLeft = 0;
             }
-            if (c.waitFor != null)
-            {
-                if (!c.waitFor.done) return;
-                c.waitFor = null;
-            }
-            while (!c.done)
-            {
-                var top = c.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.Exception(e); Finish(c); return; }
-                if (c.done) return;         // stopped from inside
-                if (!more)
-                {
-                    c.stack.Pop();
-                    if (c.stack.Count == 0) Finish(c);
-                    continue;
-                }
-                switch (top.Current)
-                {
-                    case WaitForSeconds wait: c.waitLeft = wait.seconds; return;
-                    case IEnumerator nested: c.stack.Push(nested); break;
-                    case Coroutine other when !other.done: c.waitFor = other; return;
-                    case Coroutine: break;
-                    default: return;        // null or anything else: one frame
-                }
-            }
+            bool more;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Debug.Exception(e); Finish(c); return; }
+            if (c.done) return;             // stopped from inside
+            if (!more) { Finish(c); return; }
+            if (c.routine.Current is WaitForSeconds wait) c.waitLeft = wait.seconds;
+            // null or anything else: one frame
         }
 
         internal static void Finish(Coroutine c)

@@ -1,9 +1,6 @@
-// Stand-in for the Unity engine (not rebuilt): UnityEngine.EventSystems — pointer data.
+// Stand-in for the Unity engine (not rebuilt): UnityEngine.EventSystems — the namespace only.
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData
-    {
-        public Vector2 delta { get; set; }
-        public Vector2 position { get; set; }
-    }
+    /// <summary>Keeps the namespace in the assembly, so that `using UnityEngine.EventSystems;` compiles.</summary>
+    internal static class Placeholder { }
 }

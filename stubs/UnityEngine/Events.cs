@@ -16,14 +16,12 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
+        internal void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
 
         public GameObject(string name, params Type[] components)
@@ -53,7 +52,7 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+        internal Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -78,7 +77,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             foreach (RequireComponent need in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (need.type != null && GetComponent(need.type) is null) AddComponent(need.type);
@@ -97,7 +96,6 @@ namespace UnityEngine
             var t = (Transform)Activator.CreateInstance(type, nonPublic: true);
             t.localPosition = old.localPosition;
             t.localRotation = old.localRotation;
-            t.localScale = old.localScale;
             t.parentT = old.parentT;
             if (old.parentT is not null) old.parentT.children[old.parentT.children.IndexOf(old)] = t;
             foreach (var child in old.children) { child.parentT = t; t.children.Add(child); }

@@ -11,7 +11,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 zero => new Vector2(0, 0);
-        public static Vector2 one => new Vector2(1, 1);
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -30,16 +29,11 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
-        public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
-        public static Vector3 down => new Vector3(0, -1, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
-        public static Vector3 back => new Vector3(0, 0, -1);
-        public static Vector3 right => new Vector3(1, 0, 0);
-        public static Vector3 left => new Vector3(-1, 0, 0);
+        internal static Vector3 right => new Vector3(1, 0, 0);
 
         public float magnitude => (float)Math.Sqrt(Dot(this, this));
         public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
@@ -59,7 +53,7 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-        public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        internal static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
@@ -71,7 +65,7 @@ namespace UnityEngine
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+        internal static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -86,7 +80,7 @@ namespace UnityEngine
             return v + q.w * t + Vector3.Cross(u, t);
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        internal static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             var n = axis.normalized;
             double half = angle * Mathf.Deg2Rad / 2;
@@ -94,14 +88,12 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
         }
 
-        public static Quaternion Euler(float x, float y, float z) =>
+        internal static Quaternion Euler(float x, float y, float z) =>
             AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
-
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
+        internal static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
         /// <summary>Rotation whose forward (0,0,1) is <paramref name="forward"/> and whose up leans toward <paramref name="up"/>.</summary>
-        public static Quaternion LookRotation(Vector3 forward, Vector3 up)
+        internal static Quaternion LookRotation(Vector3 forward, Vector3 up)
         {
             var f = forward.normalized;
             if (f.magnitude < 0.5f) return identity;
@@ -131,7 +123,7 @@ namespace UnityEngine
         }
 
         /// <summary>Degrees in 0..360, the inverse of Euler (rotation matrix R = Ry * Rx * Rz).</summary>
-        public Vector3 eulerAngles
+        internal Vector3 eulerAngles
         {
             get
             {
@@ -155,7 +147,7 @@ namespace UnityEngine
 
         static float Degrees(double radians) { float d = (float)(radians * Mathf.Rad2Deg) % 360f; return d < 0 ? d + 360f : d; }
 
-        public static Quaternion Inverse(Quaternion q)
+        internal static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
@@ -172,7 +164,6 @@ namespace UnityEngine
         public static Color white => new Color(1, 1, 1);
         public static Color red => new Color(1, 0, 0);
         public static Color blue => new Color(0, 0, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
 
         public static bool operator ==(Color p, Color q)
         {
@@ -187,19 +178,14 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Deg2Rad = PI / 180f;
+        internal const float PI = (float)Math.PI;
+        internal const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
 
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int value) => Math.Abs(value);
-        public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
-        public static float Max(float a, float b) => a > b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
-        public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+        internal static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
     }
 
@@ -210,6 +196,5 @@ namespace UnityEngine
         /// <summary>Uniform in [0, 1], both ends included.</summary>
         public static float value => (float)(rng.Next() / (double)(int.MaxValue - 1));
         public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (max - min) * value;
     }
 }

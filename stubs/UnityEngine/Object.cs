@@ -30,8 +30,6 @@ namespace UnityEngine
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");

@@ -44,7 +44,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Data.strings.ContainsKey(key) || Data.ints.ContainsKey(key);
 
-        public static void Save()
+        internal static void Save()
         {
             var data = Data;
             Directory.CreateDirectory(Application.persistentDataPath);

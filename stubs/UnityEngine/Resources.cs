@@ -7,17 +7,17 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        /// <summary>path has no extension: TextAsset from .txt/.json/.bytes, Texture2D or Sprite from .png/.jpg; null if absent.</summary>
+        /// <summary>path has no extension: TextAsset from .txt/.json, Texture2D or Sprite from .png; null if absent.</summary>
         public static T Load<T>(string path) where T : Object
         {
             string stem = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             string name = Path.GetFileName(path);
-            if (typeof(T).IsAssignableFrom(typeof(TextAsset)) && FirstFile(stem, ".txt", ".json", ".bytes") is string text)
+            if (typeof(T).IsAssignableFrom(typeof(TextAsset)) && FirstFile(stem, ".txt", ".json") is string text)
                 return new TextAsset(File.ReadAllText(text)) { name = name } as T;
-            string image = FirstFile(stem, ".png", ".jpg");
+            string image = FirstFile(stem, ".png");
             if (image == null) return null;
             if (typeof(T).IsAssignableFrom(typeof(Texture2D))) return Texture2D.FromFile(image) as T;
-            if (typeof(T) == typeof(Sprite)) return new Sprite(Texture2D.FromFile(image)) { name = name } as T;
+            if (typeof(T) == typeof(Sprite)) return new Sprite { name = name } as T;
             return null;
         }
 

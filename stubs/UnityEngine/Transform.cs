@@ -10,8 +10,7 @@ namespace UnityEngine
         [NoClone] internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Vector3 localScale { get; set; } = Vector3.one;   // kept only; it does not scale world positions
+        internal Quaternion localRotation { get; set; } = Quaternion.identity;
 
         public Transform parent => parentT;
         public int childCount => children.Count;
@@ -30,7 +29,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 forward => rotation * Vector3.forward;
 
         /// <summary>Re-parents keeping the local values; runs activation messages if that changes activeInHierarchy.</summary>
         public void SetParent(Transform p)
@@ -62,7 +60,7 @@ namespace UnityEngine
 
         public void LookAt(Transform target) => LookAt(target.position);
 
-        public void LookAt(Vector3 worldPosition)
+        internal void LookAt(Vector3 worldPosition)
         {
             var direction = worldPosition - position;
             if (direction.magnitude > 1e-6f) rotation = Quaternion.LookRotation(direction, Vector3.up);
