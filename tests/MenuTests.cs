@@ -20,6 +20,9 @@ namespace Tests
         private bool Active(ScreenType screen, string name) =>
             Scene.Screens[screen].transform.Find(name).gameObject.activeInHierarchy;
 
+        private string[] TickerCountries() =>
+            Enumerable.Range(0, 4).Select(i => Find(ScreenType.Start, $"TickerRow{i}/Country").GetComponent<Text>().text).ToArray();
+
         [Fact]
         public void StartScreenShowsTheTeamTableTickerAndSeason()
         {
@@ -41,8 +44,7 @@ namespace Tests
 
             Host.Wait(4);
 
-            Assert.Equal(new[] {"ARGENTINA", "FRANCE", "SPAIN", "ENGLAND"},
-                Enumerable.Range(0, 4).Select(i => Scene.Screens[ScreenType.Start].transform.Find($"TickerRow{i}/Country").GetComponent<Text>().text));
+            Assert.Equal(new[] {"ARGENTINA", "FRANCE", "SPAIN", "ENGLAND"}, TickerCountries());
         }
 
         [Fact]
@@ -57,8 +59,7 @@ namespace Tests
 
             Host.Wait(2.1f);
 
-            Assert.Equal(new[] {"GERMANY", "ARGENTINA", "FRANCE", "SPAIN"},
-                Enumerable.Range(0, 4).Select(i => Scene.Screens[ScreenType.Start].transform.Find($"TickerRow{i}/Country").GetComponent<Text>().text));
+            Assert.Equal(new[] {"GERMANY", "ARGENTINA", "FRANCE", "SPAIN"}, TickerCountries());
         }
 
         [Fact]
