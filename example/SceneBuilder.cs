@@ -110,13 +110,14 @@ namespace Example
                 return New<TickerContentView>("_root", row, "_avatarHolder", Image(row.transform, "Avatar"),
                     "_nameHolder", Text(row.transform, "Country"), "_pointsHolder", Text(row.transform, "Points"));
             }).ToArray();
+            TeamInStartScreenView pickedTeam = TeamInStartScreen(start, ""), yourTeam = TeamInStartScreen(start, "Your");
             Set(startScreen, "_uiController", uiController, "_ratingBarView", RatingBar(start),
                 "_ratingIndicator", new[] {Placeholder("Up"), Placeholder("Same"), Placeholder("Down")},
                 "_ratingContentHolder", Object("RatingTable", start.transform).transform, "_ratingElementPrefab", ratingRow,
-                "_gameExistsStateObjects", new[] {startButtons["Continue"], startButtons["NewGame"]},
-                "_gameAbsendStateObjects", new[] {startButtons["Start"], startButtons["Left"], startButtons["Right"]},
+                "_gameExistsStateObjects", new[] {startButtons["Continue"], startButtons["NewGame"], yourTeam.TeamNameHolder.gameObject, yourTeam.TeamIconHolder.gameObject},
+                "_gameAbsendStateObjects", new[] {startButtons["Start"], startButtons["Left"], startButtons["Right"], pickedTeam.TeamNameHolder.gameObject, pickedTeam.TeamIconHolder.gameObject},
                 "_ratingHighlightColors", PodiumColors,
-                "_teamInStartScreen", TeamInStartScreen(start, ""), "_yourTeamInStartScrean", TeamInStartScreen(start, "Your"),
+                "_teamInStartScreen", pickedTeam, "_yourTeamInStartScrean", yourTeam,
                 "_playerModelMeshRenderer", startModel.GetComponent<SkinnedMeshRenderer>(),
                 "_pawnAnimatorControllerManager", startModel.GetComponent<PawnAnimatorControllerManager>(),
                 "_pawnAppearance", startModel.GetComponent<PawnAppearance>(),

@@ -51,9 +51,10 @@ namespace Tests
         public void TheTickerGoesOnOneCountryAStepHoweverOftenTheStartScreenIsShown()
         {
             StartGame();
-            for (var i = 0; i < 2; i++)
+            // Options returns through ShowScreen, All teams through CloseScreen.
+            foreach (var screen in new[] {"Options", "AllTeams"})
             {
-                Host.Tap("Options");
+                Host.Tap(screen);
                 Host.Tap("Back");
             }
 
@@ -126,6 +127,7 @@ namespace Tests
             Assert.Equal(ScreenType.Start, OpenScreen);
             Assert.True(Active(ScreenType.Start, "Start"));
             Assert.False(Active(ScreenType.Start, "Continue"));
+            Assert.False(Active(ScreenType.Start, "YourTeamName"));
             Assert.False(DataManagingUtility<CupData>.DataExists("/Cup_save.binary"));
         }
 

@@ -51,6 +51,7 @@ namespace Assets.Content.Scripts.Core.UI
             _openScreen.Screen.SetActive(false);
             _openScreen = _previousScreens.Count > 0 ? _previousScreens.Pop() : null;
             _openScreen?.Screen.SetActive(true);
+            _openScreen?.Screen.GetComponent<IScreen>()?.Initialize();
         }
 
         /// <summary>
