@@ -579,6 +579,12 @@ public class Cup : MonoBehaviour, ICompetition
         // TeamsInGroupCount/2 teams or the indexing below throws.
         if (firstGroupTeams.Length < secondGroupTeams.Length)
             BalanceArrays(ref firstGroupTeams, ref secondGroupTeams);
+        // A pot may hold more teams than the groups take, so the user team is swapped into a
+        // random slot that is taken.
+        var userPot = firstGroupTeams.Contains(_userTeam) ? firstGroupTeams : secondGroupTeams;
+        var userIndex = Array.IndexOf(userPot, _userTeam);
+        var userSlot = Random.Range(0, _cupFeatures.GroupsCount * _cupFeatures.TeamsInGroupCount / 2);
+        (userPot[userIndex], userPot[userSlot]) = (userPot[userSlot], userPot[userIndex]);
 
         for (var i = 0; i < _cupFeatures.GroupsCount; i++)
         {
@@ -712,6 +718,7 @@ public class Cup : MonoBehaviour, ICompetition
         // The same path is cleared twice because the statistics use the same file path as the cup
         // data.
         DataManagingUtility<CupStatistics>.ClearData(CupFilePath);
+        _cupStatistics = new CupStatistics();
         SaveCurrentMatchResult(MatchResult.None, 0, 0);
     }
 

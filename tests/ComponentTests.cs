@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Assets.Content.Scripts.Core.Pawn.Appearance;
 using Assets.Content.Scripts.Core.UI;
 using Assets.Content.Scripts.Core.UI.Common.ScrollBarIndicator;
 using Assets.Content.Scripts.Core.UI.Screens.Rating;
@@ -121,6 +123,49 @@ namespace Tests
                 row.SetPositionFrame(Color.blue);
                 Assert.True(((Component) row).transform.Find("Frame").gameObject.activeSelf);
             }
+        }
+
+        [Fact]
+        public void TeamRatingRowShowsTheMovementItIsGiven()
+        {
+            var movement = Image(_root, "Movement");
+            var row = Add<TeamInRatingView>(Object("Row", _root), "_positionIndicatorHolder", movement);
+
+            row.SetPositionInmdicator(Image(_root, "Up", Placeholder("Up")));
+
+            Assert.Equal("Up", movement.sprite.name);
+        }
+
+        [Fact]
+        public void ARequestedAppearanceShowsThatHeadWithThatFaceOnTheSkin()
+        {
+            HeadAppearance Head(Transform pawn, int head)
+            {
+                GameObject Part(string name) => Object($"{name}{head}", pawn, false);
+                SkinnedMeshRenderer Mesh(GameObject part)
+                {
+                    var mesh = part.AddComponent<SkinnedMeshRenderer>();
+                    mesh.sharedMaterials = new[] {new Material(part.name)};
+                    return mesh;
+                }
+                Texture2D[] Textures(string name) => new[] {0, 1}.Select(v => new Texture2D(1, 1) {name = $"{name}{head}.{v}"}).ToArray();
+                var face = Part("Face");
+                var hair = Part("Hair");
+                return New<HeadAppearance>("_faceGameObject", face, "_hairGameObject", hair, "_faceMesh", Mesh(face),
+                    "_hairMesh", Mesh(hair), "_validFaceTextures", Textures("Face"), "_validHairTextures", Textures("Hair"));
+            }
+            var model = Object("Pawn", _root);
+            var body = model.AddComponent<SkinnedMeshRenderer>();
+            body.sharedMaterials = new[] {new Material("Skin"), new Material("Boots")};
+            var appearance = Add<PawnAppearance>(model, "_headAppearances", new[] {Head(model.transform, 0), Head(model.transform, 1)},
+                "_bodyMesh", body, "_skinMaterialName", "Skin", "_bootsMaterialName", "Boots");
+
+            appearance.GenerateAppearance(1, 1);
+
+            Assert.False(model.transform.Find("Face0").gameObject.activeSelf);
+            Assert.True(model.transform.Find("Hair1").gameObject.activeSelf);
+            Assert.Equal("Face1.1", model.transform.Find("Face1").GetComponent<SkinnedMeshRenderer>().material.mainTexture.name);
+            Assert.Equal("Face1.1", body.materials[0].mainTexture.name);
         }
 
         [Fact]

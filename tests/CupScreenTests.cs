@@ -112,6 +112,13 @@ namespace Tests
             Host.Tap("Continue");
             Assert.Equal(ScreenType.Start, OpenScreen);
             Assert.True(Find(ScreenType.Start, "Start").gameObject.activeSelf);
+
+            // The next cup's bracket keeps no finalist of this one.
+            Host.Tap("Start");
+            for (var i = 0; i < 3; i++) PlayUserMatch(true);
+            Host.Tap("Next");
+            Assert.Equal("", TextAt(ScreenType.PlayOff, "Page1_8/Stage4Match1/Home"));
+            Assert.Null(Find(ScreenType.PlayOff, "Page1_8/Stage3Match1/HomeIcon").GetComponent<Image>().sprite);
         }
 
         [Fact]

@@ -123,6 +123,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ACupOfFewerGroupsThanThePotsFillStillDrawsTheUserTeam()
+        {
+            StartGame();
+            var features = new CupFeatures(Scene.UIController.GetCupFeatures(Tournament.WorldCup)) {GroupsCount = 1};
+
+            for (var i = 0; i < 5; i++)
+            {
+                Cup.InitializeCompetition(features);
+                Cup.SelectUserTeam(0);
+                Cup.StartNewCup();
+                Assert.Contains(Cup.UserTeam, Cup.UserTeamGroup.Teams);
+            }
+        }
+
+        [Fact]
         public void DeleteCompetitionLeavesNoSave()
         {
             StartCup();

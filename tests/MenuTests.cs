@@ -136,10 +136,15 @@ namespace Tests
         {
             SceneParts.Set(Scene.UIController, "_isAutoWork", true);
             StartGame();
+            // The first team drops in the rating, so the picker's first place goes to the next one.
+            Scene.UIController.GetData.TeamsList[0].Ranking = 0;
+            Scene.UIController.ShowScreen(ScreenType.Start);
+            var shown = Text(ScreenType.Start, "TeamName");
 
             Host.Tap("Start");
 
             Assert.Equal(ScreenType.Start, OpenScreen);
+            Assert.Equal(shown, Cup.UserTeam.Name);
             Assert.Equal(Scene.UIController.GetData.TeamsList[0].TeamId, Cup.UserTeam.TeamId);
             Assert.Equal(1, PlayerPrefs.GetInt("TOURNAMENT_PARTICIPATIONS"));
         }
@@ -193,8 +198,12 @@ namespace Tests
 
             Host = new Host(SceneBuilder.Build());
             StartGame();
+            // A player who has chosen no country yet.
+            Scene.UIController.GetData.PlayerInformation.CountryId = -1;
             Host.Tap("Options");
             Assert.Equal("SoundOff", Scene.Screens[ScreenType.Options].transform.Find("Sound/SoundIcon").GetComponent<Image>().sprite.name);
+            Assert.Equal("", Text(ScreenType.Options, "Country"));
+            Assert.Equal("AUTUMN CUP", Text(ScreenType.Options, "SeasonName"));
         }
 
         [Fact]

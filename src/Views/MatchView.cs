@@ -39,6 +39,8 @@ public class MatchView : MonoBehaviour
     {
         SetHomeTeamName(string.Empty);
         SetGuestTeamName(string.Empty);
+        SetHomeTeamIcon(null);
+        SetGuestTeamIcon(null);
         _homeScore.text = string.Empty;
         _guestScore.text = string.Empty;
         SetMask(MatchResult.None);

@@ -17,8 +17,7 @@ namespace Assets.Content.Scripts.Core.Pawn.Appearance
         private int _currentIndex;
 
         /// <summary>
-        /// Only the random Initialize sets _currentIndex. After the indexed overload, this returns
-        /// the texture at the last index set, which is 0 by default.
+        /// The face texture that the last Initialize picked.
         /// </summary>
         public Texture2D FaceTexture => _validFaceTextures[_currentIndex];
 
@@ -47,6 +46,7 @@ namespace Assets.Content.Scripts.Core.Pawn.Appearance
 
             // One index selects both face and hair, so both arrays need more than appearanceIndex
             // entries.
+            _currentIndex = appearanceIndex;
             _faceMesh.material.mainTexture = _validFaceTextures[appearanceIndex];
             _hairMesh.material.mainTexture = _validHairTextures[appearanceIndex];
 

@@ -30,12 +30,13 @@ namespace Assets.Content.Scripts.Core.Pawn.Appearance
             ActivateRandomBootsAppearance();
         }
         /// <summary>
-        /// Reuses the head index left by the last parameterless GenerateAppearance call.
+        /// Shows the head variant at hairIndex with its textures at faceIndex.
         /// </summary>
         public void GenerateAppearance(int hairIndex, int faceIndex)
         {
+            _randomIndex = hairIndex;
             ResetAppearance();
-            ActivateHeadAppearance();
+            _headAppearances[_randomIndex].Initialize(faceIndex, true);
             ActivateRandomBodySkinAppearance();
             ActivateRandomBootsAppearance();
         }

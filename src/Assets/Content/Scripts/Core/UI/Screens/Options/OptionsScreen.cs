@@ -76,8 +76,8 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Options {
         }
         private void UpdateUserInfoPanel() {
             _userInfoView.CountryFlagHolder.sprite = _uiController.GetContentProvider.GetCountryFlag(GetUserCountryId());
-            // Find returns null when no country has the user's id, and reading name then throws.
-            _userInfoView.CountryNameHolder.text = _uiController.GetData.CountrysList.Find(v => v.countryId == GetUserCountryId()).name;
+            // Find returns null when no country has the user's id; the name then stays empty.
+            _userInfoView.CountryNameHolder.text = _uiController.GetData.CountrysList.Find(v => v.countryId == GetUserCountryId())?.name ?? string.Empty;
             _userInfoView.NameHolder.text = GetUserName();
         }
         /// <summary>

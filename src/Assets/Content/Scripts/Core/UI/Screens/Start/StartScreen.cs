@@ -403,10 +403,10 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Start
             if (_uiController.IsAutoWork)
             {
                 Debug.Log(_currentTeamNumber);
-                // Auto mode looks the team up by TeamId equal to the picker index, while other
-                // modes index the list by position.
+                // Auto mode shows the team's plain name; like the other modes, it indexes the list
+                // by position.
                 _teamInStartScreen.TeamNameHolder.text =
-                    _uiController.GetData.TeamsList.Find(v => v.TeamId == _currentTeamNumber).Name;
+                    _uiController.GetData.TeamsList[_currentTeamNumber].Name;
             }
             else
             {
@@ -433,9 +433,8 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Start
                 }
             }
 
-            // Shown as 1-based relative to the smallest TeamId. If the ids start at 0, index 0
-            // shows as "1".
-            _teamInStartScreen.CurrentTeamNumberHolder.text = (_currentTeamNumber - _uiController.GetData.TeamsList.Min(v => v.TeamId) + 1).ToString();
+            // Shown 1-based: index 0 shows as "1".
+            _teamInStartScreen.CurrentTeamNumberHolder.text = (_currentTeamNumber + 1).ToString();
             _teamInStartScreen.TotalTeamsNumberHolder.text = TeamsNumber.ToString();
         }
 

@@ -72,14 +72,13 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Start
         }
 
         /// <summary>
-        /// Only the stored reference is swapped, which leaves the displayed image unchanged. Null
-        /// arguments are ignored.
+        /// Shows the given indicator's sprite. Null arguments are ignored.
         /// </summary>
         public void SetPositionInmdicator(Image indicator)
         {
             if (_positionIndicatorHolder != null && indicator != null)
             {
-                _positionIndicatorHolder = indicator;
+                _positionIndicatorHolder.sprite = indicator.sprite;
             }
         }
 

@@ -125,9 +125,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Cup.PlayOff
 
         void ResetPlayOffStageViews()
         {
-            // The last stage list is skipped by the Count - 1 bound, so its views are never reset
-            // here.
-            for (int stageId = 0; stageId < _playOffStageMatchViews.Count - 1; stageId++)
+            for (int stageId = 0; stageId < _playOffStageMatchViews.Count; stageId++)
                 for (int i = 0; i < _playOffStageMatchViews[stageId].Length; i++)
                     _playOffStageMatchViews[stageId][i].Reset();
         }
