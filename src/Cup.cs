@@ -275,17 +275,17 @@ public class Cup : MonoBehaviour, ICompetition
 
     private List<TeamsRankings> GetDataTeams(string[] ids)
     {
-        var team = new List<TeamsRankings>();
+        var teams = new List<TeamsRankings>();
         for (var j = 0; j < Singleton<ApplicationController>.Instance.DataBaseHolder.TeamsList.Count; j++)
         {
             if (ids.ToList()
                 .Contains(Singleton<ApplicationController>.Instance.DataBaseHolder.TeamsList[j].TeamId.ToString()))
             {
-                team.Add(Singleton<ApplicationController>.Instance.DataBaseHolder.TeamsList[j]);
+                teams.Add(Singleton<ApplicationController>.Instance.DataBaseHolder.TeamsList[j]);
             }
         }
 
-        return team;
+        return teams;
     }
 
     private void SortTeamsInGroups()
@@ -359,10 +359,9 @@ public class Cup : MonoBehaviour, ICompetition
 
     private Match<Team>[] GetUnplayedUserTeamMatchesInGroup()
     {
-        var matches = _userTeamGroup.Matches.ToList().FindAll(v =>
+        return _userTeamGroup.Matches.ToList().FindAll(v =>
             v.Result == MatchResult.None && v.HomeTeam == _userTeam ||
             v.Result == MatchResult.None && v.GuestTeam == _userTeam).ToArray();
-        return matches;
     }
 
     private void SimulateUserMatch(MatchResult matchResult, int homeScore, int guestScore)
@@ -449,17 +448,17 @@ public class Cup : MonoBehaviour, ICompetition
         var randomTeams = new Team[teamsCount];
         for (int i = 0; i < teamsCount; i++)
         {
-            var temp = -1;
-            while (temp < 0 || usedRandomNumbers.ToList().Contains(temp))
+            var randomIndex = -1;
+            while (randomIndex < 0 || usedRandomNumbers.ToList().Contains(randomIndex))
             {
-                // Random.Range with int arguments excludes the upper bound, so temp stays within
-                // the champions league array; the loop retries until it hits an index not yet
-                // used, so it never ends if teamsCount exceeds that array's length.
-                temp = Random.Range(0, _requiredChampionsLeagueTeams.Length);
+                // Random.Range with int arguments excludes the upper bound, so randomIndex stays
+                // within the champions league array; the loop retries until it hits an index not
+                // yet used, so it never ends if teamsCount exceeds that array's length.
+                randomIndex = Random.Range(0, _requiredChampionsLeagueTeams.Length);
             }
 
-            randomTeams[i] = _requiredChampionsLeagueTeams[temp];
-            usedRandomNumbers[i] = temp;
+            randomTeams[i] = _requiredChampionsLeagueTeams[randomIndex];
+            usedRandomNumbers[i] = randomIndex;
         }
 
         return randomTeams;
@@ -529,14 +528,14 @@ public class Cup : MonoBehaviour, ICompetition
     {
         // For example 4 groups with 2 qualifiers each gives 8 play-off teams.
         var teams = new Team[_cupFeatures.GroupsCount * _cupFeatures.TeamsInGroupToPlayOffCount];
-        var temp = 0;
+        var teamIndex = 0;
         for (var i = 0; i < _groups.Length; i++)
         {
             for (var j = 0; j < _cupFeatures.TeamsInGroupToPlayOffCount; j++)
             {
                 // Only the leading entries of each group are taken, so the group's Teams order
                 // must already reflect the standings.
-                teams[temp++] = _groups[i].Teams[j];
+                teams[teamIndex++] = _groups[i].Teams[j];
             }
         }
 
@@ -565,7 +564,7 @@ public class Cup : MonoBehaviour, ICompetition
 
     private void GenerateGroups()
     {
-        var temp = 0;
+        var potIndex = 0;
         // The upper level is raised to the user's level so the user team is always in the pool,
         // even above MaxTeamLevel.
         var maxTeamLevel =
@@ -591,11 +590,11 @@ public class Cup : MonoBehaviour, ICompetition
             var insertedTeams = new Team[_cupFeatures.TeamsInGroupCount];
             for (var j = 0; j < _cupFeatures.TeamsInGroupCount / 2; j++)
             {
-                insertedTeams[j] = firstGroupTeams[temp];
+                insertedTeams[j] = firstGroupTeams[potIndex];
                 // Each group gets first-pot teams at the front and second-pot teams filled from
-                // the back, so the index temp draws from both pots together.
-                insertedTeams[_cupFeatures.TeamsInGroupCount - 1 - j] = secondGroupTeams[temp];
-                temp++;
+                // the back, so potIndex draws from both pots together.
+                insertedTeams[_cupFeatures.TeamsInGroupCount - 1 - j] = secondGroupTeams[potIndex];
+                potIndex++;
             }
 
             // The group size comes from CupParameters.TeamsInGroup, not from
@@ -610,12 +609,12 @@ public class Cup : MonoBehaviour, ICompetition
         // exists teamToChange is null and the next line throws.
         var teamToChange = second.ToList().Find(v => v.Level <= _userTeam.Level);
         var teamIndex = second.ToList().FindIndex(v => v.TeamId == teamToChange.TeamId);
-        var a = first.ToList();
-        var b = second.ToList();
-        a.Add(teamToChange);
-        first = a.ToArray();
-        b.RemoveAt(teamIndex);
-        second = b.ToArray();
+        var firstTeams = first.ToList();
+        var secondTeams = second.ToList();
+        firstTeams.Add(teamToChange);
+        first = firstTeams.ToArray();
+        secondTeams.RemoveAt(teamIndex);
+        second = secondTeams.ToArray();
     }
 
     private Team[] GetTeamsByLevelRange(int startIndex, int endIndex)
