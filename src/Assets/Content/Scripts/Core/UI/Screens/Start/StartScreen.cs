@@ -104,7 +104,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Start
             // same handler.
             SignTickerEvent();
 
-            UIInputHandler.Instance.OnCupTournamentSelectButtonClicked(7);
+            UIInputHandler.Instance.OnCupTournamentSelectButtonClicked((int) Tournament.WorldCup);
 
             // The rating table sorts TeamsList, so it comes before the picker reads the list.
             InitializeTeamsRatingData();

@@ -45,7 +45,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Cup.PlayOff
 
 
         // Main Par
-        List<MatchView[]> _playOffStageMatchViews = new List<MatchView[]>(4); // 4 Stages
+        List<MatchView[]> _playOffStageMatchViews = new List<MatchView[]>(CupParameters.PlayOffStages);
 
         // Csd Model Access
         private global::Cup _cup;
