@@ -208,9 +208,9 @@ namespace Assets.Content.Scripts.Core.Pawn
         {
             // The kicker stands at a fixed XZ offset from the ball and keeps its own height. With
             // the ball at (0, 0, 10), that gives (-1.1, y, 5.568).
-            var v = Ball.BallTransform.position;
-            _splineWalker.SetSplineParentsPosition(new Vector3(v.x + _xShootPositionDelta, _transform.position.y, v.z + _zShootPositionDelta));
-            _transform.position = new Vector3(v.x + _xShootPositionDelta, _transform.position.y, v.z + _zShootPositionDelta);
+            var ballPosition = Ball.BallTransform.position;
+            _splineWalker.SetSplineParentsPosition(new Vector3(ballPosition.x + _xShootPositionDelta, _transform.position.y, ballPosition.z + _zShootPositionDelta));
+            _transform.position = new Vector3(ballPosition.x + _xShootPositionDelta, _transform.position.y, ballPosition.z + _zShootPositionDelta);
         }
         private void SetShootRotation()
         {

@@ -17,13 +17,13 @@ namespace Assets.Content.Scripts.Core.Pawn.Appearance
         [SerializeField] private string _uniformMaterialName = string.Empty;
         [SerializeField] private int _bootsTexturesMaxIndex = 8;
 
-        private int _randomIndex;
+        private int _headIndex;
 
         public void GenerateAppearance()
         {
             // The head must be initialized before the skin step, because FaceTexture reads the
             // index that Initialize picks.
-            _randomIndex = UnityEngine.Random.Range(0, _headAppearances.Length);
+            _headIndex = UnityEngine.Random.Range(0, _headAppearances.Length);
             ResetAppearance();
             ActivateHeadAppearance();
             ActivateRandomBodySkinAppearance();
@@ -34,9 +34,9 @@ namespace Assets.Content.Scripts.Core.Pawn.Appearance
         /// </summary>
         public void GenerateAppearance(int hairIndex, int faceIndex)
         {
-            _randomIndex = hairIndex;
+            _headIndex = hairIndex;
             ResetAppearance();
-            _headAppearances[_randomIndex].Initialize(faceIndex, true);
+            _headAppearances[_headIndex].Initialize(faceIndex, true);
             ActivateRandomBodySkinAppearance();
             ActivateRandomBootsAppearance();
         }
@@ -48,7 +48,7 @@ namespace Assets.Content.Scripts.Core.Pawn.Appearance
         }
         private void ActivateHeadAppearance()
         {
-            _headAppearances[_randomIndex].Initialize(true);
+            _headAppearances[_headIndex].Initialize(true);
         }
         private void ActivateRandomBootsAppearance()
         {
@@ -58,7 +58,7 @@ namespace Assets.Content.Scripts.Core.Pawn.Appearance
         }
         private void ActivateRandomBodySkinAppearance()
         {
-            _bodyMesh.materials.ToList().Find(v => v.name == _skinMaterialName + " (Instance)").mainTexture = _headAppearances[_randomIndex].FaceTexture;
+            _bodyMesh.materials.ToList().Find(v => v.name == _skinMaterialName + " (Instance)").mainTexture = _headAppearances[_headIndex].FaceTexture;
         }
         private void ResetAppearance()
         {

@@ -62,11 +62,11 @@ namespace Assets.Content.Scripts.Core.UI.Common
             // A null sprite keeps the current indicator. A missing holder is tolerated.
             if(_positionIndicatorHolder != null && indicator != null)_positionIndicatorHolder.sprite = indicator;
         }
-        public void SetBackGraund(bool flag)
+        public void SetBackGraund(bool isDark)
         {
             // Exactly one background is visible: true shows the dark one, false the light one.
-            _backgraundLight.gameObject.SetActive(!flag);
-            _backgraundDark.gameObject.SetActive(flag);
+            _backgraundLight.gameObject.SetActive(!isDark);
+            _backgraundDark.gameObject.SetActive(isDark);
         }
 
     }

@@ -65,7 +65,7 @@ namespace Assets.Content.Scripts.Core.UI.Common.ScrollBarIndicator
         }
         private void SignScrollEvents()
         {
-            _scrollRect.onValueChanged.AddListener((delegate(Vector2 a)
+            _scrollRect.onValueChanged.AddListener((delegate(Vector2 scrollPosition)
             {
                 UpdateIndicators();
                 return;

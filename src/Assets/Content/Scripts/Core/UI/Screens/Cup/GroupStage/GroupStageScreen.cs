@@ -213,12 +213,12 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Cup.GroupStage
         }
 
         /// <summary>
-        /// The parameter receives the number of matches, and one view is made per match.
+        /// One view is made per match.
         /// </summary>
-        void InitializeMatchesTable(int numberOfTeams)
+        void InitializeMatchesTable(int numberOfMatches)
         {
-            InitializeMatchViewsArray(numberOfTeams);
-            InstantiateMatchViews(numberOfTeams);
+            InitializeMatchViewsArray(numberOfMatches);
+            InstantiateMatchViews(numberOfMatches);
             _matchesViewsAreInitialized = true;
         }
 

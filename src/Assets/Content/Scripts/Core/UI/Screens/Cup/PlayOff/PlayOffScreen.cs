@@ -210,22 +210,22 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Cup.PlayOff
         {
             ResetStageIndicators();
 
-            int matchIndex = _cup.CurrentPlayOffStage;
+            int stageIndex = _cup.CurrentPlayOffStage;
            
             // When the stage index is past the indicator array, all markers stay off.
-            if (matchIndex > _stageIndicators.Length - 1)
+            if (stageIndex > _stageIndicators.Length - 1)
                 return;
 
             // On the last stage only the final marker, the last one, lights. Otherwise two markers
             // light, one from each end: stage s lights s and Length - s - 2.
-            if (matchIndex == _cup.PlayOffStages.Length - 1)
+            if (stageIndex == _cup.PlayOffStages.Length - 1)
             {
                 _stageIndicators[_stageIndicators.Length - 1].SetActive(true);
                 return;
             }
             
-            _stageIndicators[matchIndex].SetActive(true);
-            _stageIndicators[_stageIndicators.Length - matchIndex - 2].SetActive(true);
+            _stageIndicators[stageIndex].SetActive(true);
+            _stageIndicators[_stageIndicators.Length - stageIndex - 2].SetActive(true);
         }
         #endregion
 
