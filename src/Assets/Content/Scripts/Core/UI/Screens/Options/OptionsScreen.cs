@@ -85,8 +85,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Options {
         /// any other name is shown as stored.
         /// </summary>
         private string GetUserName() {
-            int value;
-            var isNumber = Int32.TryParse(_uiController.GetData.PlayerInformation.Name, out value);
+            var isNumber = Int32.TryParse(_uiController.GetData.PlayerInformation.Name, out _);
             if (isNumber) {
                 return String.Format("player{0}", _uiController.GetData.PlayerInformation.Name);
             }

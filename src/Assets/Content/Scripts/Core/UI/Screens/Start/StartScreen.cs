@@ -539,24 +539,19 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Start
             }
 
             // Countries have no avatar, so it stays null.
-            Sprite avatar = null;
-            string name = playerInfo.Name;
-            int ranking = playerInfo.Ranking;
-            return new TickerContent { Avatar = avatar, Name = name, Points = ranking };
+            return new TickerContent { Avatar = null, Name = playerInfo.Name, Points = playerInfo.Ranking };
         }
 
         private int GetLastIndex(TeamsRankings[] lastTeams, TeamsRankings curentTeam)
         {
-            int index = -1;
             for (int i = 0; i < lastTeams.Length; i++)
             {
                 if (lastTeams[i].Name == curentTeam.Name)
                 {
-                    index = i;
-                    return index;
+                    return i;
                 }
             }
-            return index;
+            return -1;
         }
     }
 }
